@@ -9,11 +9,13 @@ public class GenCombo : MonoBehaviour {
 	void OnEnable () {
 		GlobalGame.OnScore += ShowScore;
 		GlobalGame.OnFail += ShowMiss;
+		GlobalGame.OnCombo += ShowCombo;
 	}
 
 	void OnDisable () {
 		GlobalGame.OnScore -= ShowScore;
 		GlobalGame.OnFail -= ShowMiss;
+		GlobalGame.OnCombo -= ShowCombo;
 	}
 
 	void Start () {

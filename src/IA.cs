@@ -126,7 +126,7 @@ public class IA : MonoBehaviour {
 			}
 			if(!target.invulnerable) {
 				target.currentLife--;
-				if(GlobalGame.Player.currentLife <= 0 && GlobalGame.Player.firstAidsKits) {
+				if(GlobalGame.Player.currentLife <= 0 && !GlobalGame.Player.firstAidsKits) {
 					Analytics.ReportEvent("GameEvent", "Player killed by enemy: " + gameObject.name.Replace("(Clone)", string.Empty));
 				}
 			}

@@ -52,6 +52,7 @@ public class Moto : MonoBehaviour {
 
 	public void ReceiveDamage () {
 		Analytics.ReportEvent("GameEvent", "Kill enemy Biker");
+		GlobalGame.MotoCounter++;
 		Dead();
 	}
 

@@ -92,6 +92,7 @@ public class Pickups : MonoBehaviour
     {
         //Analytic data
         Analytics.ReportEvent("GameEvent", "Player break trash can");
+        GlobalGame.Garbages++;
 
         isBroken = true;
     }
