@@ -340,7 +340,10 @@ public class JobTests : Scene {
 	[Fact]
 	public void InventoryEquipsSwapsAndAttaches() {
 		Load("Inventory");
+		StringWriter log = new StringWriter();
+		System.Console.SetError(log);
 		Play("wait 0.02");
+		Assert.Contains("Can't resolve the item ID of 9", log.ToString());
 		Assert.Contains("Sword", Text("WeaponSlot"));
 		Assert.Contains("Helmet", Text("HeadSlot"));
 		Assert.Equal("", Text("BodySlot"));
