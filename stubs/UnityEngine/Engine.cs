@@ -147,15 +147,8 @@ namespace UnityEngine {
 				}
 		}
 
-		static List<Behaviour> Behaviours() {
-			List<Behaviour> all = new List<Behaviour>();
-			foreach(GameObject go in objects)
-				if(go.activeInHierarchy) all.AddRange(go.GetComponents<Behaviour>());
-			return all;
-		}
-
 		static void Phase(string method) {
-			foreach(Behaviour b in Behaviours())
+			foreach(Behaviour b in Object.Gather<Behaviour>(objects))
 				if(b.started && b.enabled && b.gameObject.activeInHierarchy) Send(b, method);
 		}
 
@@ -164,9 +157,7 @@ namespace UnityEngine {
 		}
 
 		static void Triggers() {
-			List<Collider> cs = new List<Collider>();
-			foreach(GameObject go in objects)
-				if(go.activeInHierarchy) cs.AddRange(go.GetComponents<Collider>().FindAll(c => c.enabled));
+			List<Collider> cs = new List<Collider>(Object.Gather<Collider>(objects)).FindAll(c => c.enabled);
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for(int i = 0; i < cs.Count; i++)
 				for(int j = i + 1; j < cs.Count; j++) {
@@ -201,7 +192,7 @@ namespace UnityEngine {
 			inFrame = true;
 			frame++;
 			Time.time += Time.deltaTime;
-			foreach(Behaviour b in Behaviours())
+			foreach(Behaviour b in Object.Gather<Behaviour>(objects))
 				if(!b.started && b.enabled && b.gameObject.activeInHierarchy) {
 					b.started = true;
 					Send(b, "Start");

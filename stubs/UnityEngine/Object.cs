@@ -43,8 +43,15 @@ namespace UnityEngine {
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Component {
+			return Gather<T>(Engine.objects);
+		}
+
+		/// <summary>
+		/// The components of type T on the active ones of these objects.
+		/// </summary>
+		internal static T[] Gather<T>(List<GameObject> objects) where T : Component {
 			List<T> found = new List<T>();
-			foreach(GameObject go in Engine.objects)
+			foreach(GameObject go in objects)
 				if(go.activeInHierarchy) found.AddRange(go.GetComponents<T>());
 			return found.ToArray();
 		}
@@ -135,10 +142,7 @@ namespace UnityEngine {
 		public T[] GetComponentsInChildren<T>() where T : Component {
 			List<GameObject> tree = new List<GameObject>();
 			transform.Collect(tree);
-			List<T> found = new List<T>();
-			foreach(GameObject go in tree)
-				if(go.activeInHierarchy) found.AddRange(go.GetComponents<T>());
-			return found.ToArray();
+			return Gather<T>(tree);
 		}
 	}
 
