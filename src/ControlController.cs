@@ -398,6 +398,14 @@ public class ControlController : MonoBehaviour {
 			else
 				return _closePickup.transform;
 		}
+		if(_closeEnemmy != null && _closePickup != null && _closeMoto != null){
+			if(_distanciaEnemmy <= _distanciaPickup && _distanciaEnemmy <= _distanciaMoto)
+				return _closeEnemmy.transform;
+			else if(_distanciaPickup <= _distanciaMoto)
+				return _closePickup.transform;
+			else
+				return _closeMoto.transform;
+		}
 		return null;
 	}
     

@@ -39,11 +39,15 @@ public class RuleTests : Scene {
 	[InlineData("TrashCan", -2f, "Biker", -2f, "TrashCan")]
 	[InlineData("Punky", -2f, "Biker", -1.5f, "Biker")]
 	[InlineData("Punky", 2f, "Biker", -3f, "Biker")]
-	public void NearestTargetOnTheTappedSide(string first, float firstX, string second, float secondX, string struck) {
+	[InlineData("Punky", -2f, "TrashCan", -2f, "Punky", "Biker", -2f)]
+	[InlineData("Punky", -3f, "TrashCan", -2f, "TrashCan", "Biker", -2f)]
+	[InlineData("Punky", -3f, "TrashCan", -2.5f, "Biker", "Biker", -1.5f)]
+	public void NearestTargetOnTheTappedSide(string first, float firstX, string second, float secondX, string struck, string third = null, float thirdX = 0) {
 		Load("Battle");
 		Play("left");
 		Spawn(first, firstX);
 		Spawn(second, secondX);
+		if(third != null) Spawn(third, thirdX);
 		Play("left");
 		Assert.Equal(struck + "(Clone)", Player.currentEnemy.name);
 	}
