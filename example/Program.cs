@@ -10,6 +10,7 @@ public static class Program {
 	public static void Main(string[] args) {
 		Register();
 		Application.LoadLevel(args.Length > 0 ? args[0] : "Logo");
+		Application.RunFrame();
 		Console.WriteLine(Show());
 		string line;
 		while((line = Console.ReadLine()) != null) {

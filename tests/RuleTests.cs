@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -50,6 +51,16 @@ public class RuleTests : Scene {
 		if(third != null) Spawn(third, thirdX);
 		Play("left");
 		Assert.Equal(struck + "(Clone)", Player.currentEnemy.name);
+	}
+
+	[Fact]
+	public void StartShowsTheSceneAfterItsFirstFrame() {
+		Load("Battle");
+		StringWriter screen = new StringWriter();
+		System.Console.SetIn(new StringReader(""));
+		System.Console.SetOut(screen);
+		Program.Main(new[] { "Battle" });
+		Assert.Contains("lives ### | bullets ### | score ", screen.ToString());
 	}
 
 	[Fact]
