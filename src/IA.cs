@@ -20,9 +20,7 @@ public class IA : MonoBehaviour {
 			Dead();
 		} else {
 			ai.Hit();
-			// StopCoroutine with a fresh enumerator does not stop the running instance; only the
-			// flags below reset.
-			StopCoroutine(attack());
+			StopCoroutine("attack");
 			isWaitingAtk = false;
 			atkIsWorking = false;
 		}
@@ -142,7 +140,7 @@ public class IA : MonoBehaviour {
 	}
 
 	public void Dead () {
-		StopCoroutine(attack());
+		StopCoroutine("attack");
 		ai.Kill();
 		// No score is awarded for kills during resurrection.
 		if(!GlobalGame.isResurrecting) {
@@ -207,7 +205,7 @@ public class IA : MonoBehaviour {
 						
 						if(!atkIsWorking && !isWaitingAtk){
 							atkIsWorking = true;
-							StartCoroutine(attack());
+							StartCoroutine("attack");
 						}
 					}
 				}else {

@@ -176,8 +176,11 @@ public class RuleTests : Scene {
 	public void FighterHitButAliveIsKnockedBack() {
 		Load("Battle");
 		Play("left");
-		IA boss = Spawn("BossCalvo", -2).GetComponent<IA>();
-		Play("left", "wait 0.8");
+		// A quick strike lands while the boss winds up its punch, which the hit cancels.
+		Player.GetComponent<SkeletonAnimation>().clipLength = 0.25f;
+		IA boss = Spawn("BossCalvo", -1.5f).GetComponent<IA>();
+		Play("wait 0.1", "left", "wait 0.6");
+		Assert.Equal("Hit", Clip(boss));
 		Assert.Equal(2, boss.lifes);
 		Assert.False(boss.isDead);
 		Assert.True(boss.transform.position.x < -4);

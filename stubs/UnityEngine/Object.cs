@@ -166,11 +166,11 @@ namespace UnityEngine {
 		}
 
 		public void StartCoroutine(string methodName) {
-			StartCoroutine((IEnumerator)Engine.Send(this, methodName));
+			Engine.Run(new Engine.Routine { owner = this, method = methodName, body = (IEnumerator)Engine.Send(this, methodName) });
 		}
 
-		public void StopCoroutine(IEnumerator routine) {
-			Engine.routines.RemoveAll(r => r.body == routine);
+		public void StopCoroutine(string methodName) {
+			Engine.routines.RemoveAll(r => r.owner == this && r.method == methodName);
 		}
 
 		public void Invoke(string methodName, float time) {
