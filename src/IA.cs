@@ -240,6 +240,7 @@ public class IA : MonoBehaviour {
 				step += 0.1f;
 			}
 		}
+		transform.position = target;
 		yield return new WaitForEndOfFrame();
 		pushing = false;
 	}
