@@ -70,8 +70,8 @@ public class GeneratorIA : MonoBehaviour {
 			GameObject enemyIns = Instantiate(BossPrefabs[pos]) as GameObject;
 			float y = UnityEngine.Random.Range(GlobalGame.MinHight, GlobalGame.MaxHight);
 			enemyIns.transform.position = new Vector3(transform.position.x, y, y);
-			// Threshold grows by multiplication: with 100, the next bosses come at 100, 200, 600.
-			scoreToSpawnBoss *= GlobalGame.BossCount + 1;
+			// Threshold grows by multiplication: with 100, the bosses come at 100, 200, 600.
+			scoreToSpawnBoss *= GlobalGame.BossCount + 2;
 			GlobalGame.BossCount++;
 		}
 	}

@@ -137,11 +137,11 @@ public class RuleTests : Scene {
 		Play("left");
 		GeneratorIA[] gens = Object.FindObjectsOfType<GeneratorIA>();
 		GlobalGame.Score = 100;
-		Assert.Equal(new[] { 100, 200 }, gens.Select(g => g.scoreToSpawnBoss));
+		Assert.Equal(new[] { 200, 300 }, gens.Select(g => g.scoreToSpawnBoss));
 		GlobalGame.Score = 250;
-		Assert.Equal(new[] { 300, 800 }, gens.Select(g => g.scoreToSpawnBoss));
-		Assert.Equal(4, GlobalGame.BossCount);
-		Assert.Equal(4, Object.FindObjectsOfType<BossLabel>().Length);
+		Assert.Equal(new[] { 800, 300 }, gens.Select(g => g.scoreToSpawnBoss));
+		Assert.Equal(3, GlobalGame.BossCount);
+		Assert.Equal(3, Object.FindObjectsOfType<BossLabel>().Length);
 	}
 
 	[Fact]
