@@ -6,6 +6,9 @@ public class ShakeGO : MonoBehaviour
     public float duration;
     public float magnitude;
     Transform miTransform;
+    // Saved by the first of overlapping shakes and restored by the last, so a later one never keeps a shaken position.
+    Vector3 originalCamPos;
+    int shakes;
 
     //Proceso de sacudida de la camara
     public bool Button;
@@ -39,7 +42,8 @@ public class ShakeGO : MonoBehaviour
 
         float elapsed = 0.0f;
 
-        Vector3 originalCamPos = miTransform.localPosition;
+        if (shakes++ == 0)
+            originalCamPos = miTransform.localPosition;
 
 
 
@@ -67,7 +71,8 @@ public class ShakeGO : MonoBehaviour
             yield return null;
         }
 
-        miTransform.localPosition = originalCamPos;
+        if (--shakes == 0)
+            miTransform.localPosition = originalCamPos;
         yield return new WaitForEndOfFrame();
     }
 }

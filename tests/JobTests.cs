@@ -335,6 +335,8 @@ public class JobTests : Scene {
 		Play("key U");
 		Assert.Equal("Punch6", Clip(Player));
 		Assert.False(Player.isAttacking);
+		Play("key I", "wait 0.3", "key I", "wait 1");
+		Assert.Equal(Vector3.zero, Camera.main.transform.localPosition);
 	}
 
 	[Fact]
