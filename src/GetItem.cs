@@ -60,10 +60,10 @@ public class GetItem : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Picking up an item is ignored once the player is dead.
+	/// Picking up an item is ignored once the player is dead, and once it is already being picked.
 	/// </summary>
 	public void PickItem(){
-		if(GlobalGame.Player.isDead)
+		if(GlobalGame.Player.isDead || ske.AnimationName == "item_pick")
 			return;
 		
 		ske.AnimationName = "item_pick";

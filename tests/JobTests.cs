@@ -216,7 +216,7 @@ public class JobTests : Scene {
 		Play("wait 0.1");
 		GameObject button = Find("ItemButton");
 		Assert.True(button.transform.position.x > 0);
-		Play("click ItemButton");
+		Play("click ItemButton", "click ItemButton");
 		Assert.Equal(2, Player.currentLife);
 		Assert.Equal("item_pick", Clip(heal.transform));
 		Play("wait 0.5");
