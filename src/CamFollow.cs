@@ -11,6 +11,6 @@ public class CamFollow : MonoBehaviour {
 	void Update () 
 	{
 		// The camera follows only the target's x. y and z stay fixed at 1 and -10.
-		transform.position = Vector3.Slerp(transform.position, new Vector3(target.transform.position.x, 1,-10), 2f * Time.smoothDeltaTime);
+		transform.position = Vector3.Lerp(transform.position, new Vector3(target.transform.position.x, 1,-10), 2f * Time.smoothDeltaTime);
 	}
 }
