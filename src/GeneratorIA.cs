@@ -86,6 +86,8 @@ public class GeneratorIA : MonoBehaviour {
 	
 	void Init () {
 		cc = GlobalGame.Player;
-		StartCoroutine(CreateEnemy());
+		// A replay can come while the last run's loop still waits; it is stopped so one loop spawns.
+		StopCoroutine("CreateEnemy");
+		StartCoroutine("CreateEnemy");
 	}
 }

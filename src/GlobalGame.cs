@@ -51,8 +51,7 @@ public static class GlobalGame {
 
 	static bool isStartedR = false;
 	/// <summary>
-	/// Setting true raises OnInit, which starts enemy spawning; set it once per run or a second
-	/// spawn loop starts.
+	/// Setting true raises OnInit, which starts enemy spawning anew for the run.
 	/// </summary>
 	public static bool isStarted {
 		get{ return isStartedR;}

@@ -187,6 +187,16 @@ public class RuleTests : Scene {
 	}
 
 	[Fact]
+	public void ReplayKeepsOneSpawnLoopASide() {
+		Load("Battle");
+		Play("left", "wait 1.1");
+		Player.currentLife = 0;
+		Play("wait 1.6", "left", "wait 1.3");
+		// The last run's trash can and one spawn a side; the revive's Punch6 felled the last run's fighter.
+		Assert.Equal(3, GlobalGame.currentEnemies.Count + GlobalGame.currentPickups.Count + GlobalGame.currentMotos.Count);
+	}
+
+	[Fact]
 	public void SpawnsKeepTheLimitAndOneMarioOrMrT() {
 		Load("Battle");
 		Play("left");
