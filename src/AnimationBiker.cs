@@ -4,12 +4,12 @@ using UnityEngine;
 
 public class AnimationBiker : MonoBehaviour {
 	SkeletonAnimation skeAnim;
-	Moto motevere;
+	Moto moto;
 
 	void Awake () {
 		skeAnim = this.gameObject.GetComponent<SkeletonAnimation>();
 		// Must sit under a Moto; Kill later detaches it so it can fall independently.
-		motevere = this.transform.parent.GetComponent<Moto>();
+		moto = this.transform.parent.GetComponent<Moto>();
 	}
 
 	void Start () {
