@@ -51,7 +51,7 @@ public class GenCombo : MonoBehaviour {
 	}
 
 	void CreateLab (GameObject prefab, Enums.Dir dir) {
-		GameObject C = Instantiate(prefab) as GameObject;
+		GameObject C = Instantiate(prefab);
 		C.transform.parent = uiRoot;
 		
 		int pos = dir == Enums.Dir.Left ? -1 : 1;

@@ -19,7 +19,7 @@ public class GeneratorIA : MonoBehaviour {
 		while(!cc.isDead) {
 			// When full, only one frame is waited, so the loop polls until a slot frees up.
 			if(GlobalGame.currentEnemies.Count < GlobalGame.limit) {
-				GameObject enemyIns = Instantiate(Roll()) as GameObject;
+				GameObject enemyIns = Instantiate(Roll());
 				float y = UnityEngine.Random.Range(GlobalGame.MinHight, GlobalGame.MaxHight);
 				enemyIns.transform.position = new Vector3(transform.position.x, y, y);
 				yield return new WaitForSeconds(time);
@@ -67,7 +67,7 @@ public class GeneratorIA : MonoBehaviour {
 	void CreateBoss () {
 		if(GlobalGame.Score >= scoreToSpawnBoss) {
 			int pos = UnityEngine.Random.Range(0, BossPrefabs.Length);
-			GameObject enemyIns = Instantiate(BossPrefabs[pos]) as GameObject;
+			GameObject enemyIns = Instantiate(BossPrefabs[pos]);
 			float y = UnityEngine.Random.Range(GlobalGame.MinHight, GlobalGame.MaxHight);
 			enemyIns.transform.position = new Vector3(transform.position.x, y, y);
 			// Threshold grows by multiplication: with 100, the bosses come at 100, 200, 600.

@@ -29,7 +29,7 @@ public class GetItem : MonoBehaviour {
 
 
 	void CreateButton(){
-		GameObject aux = Instantiate(itemButtonPrefab) as GameObject;
+		GameObject aux = Instantiate(itemButtonPrefab);
 		aux.transform.parent = UIroot;
 		aux.transform.localScale = Vector3.one;
 		insButton = aux.GetComponent<UIButton>();
