@@ -68,8 +68,8 @@ public class ControlController : MonoBehaviour {
 	{
 		get{ return hightR; }
 		// Depth is clamped to the lane range [-3.8, -2.2]. For example, -4 becomes -3.8.
-		set{	if(value < -3.8f) hightR = -3.8f;
-				else if(value > -2.2f) hightR = -2.2f;
+		set{	if(value < GlobalGame.MinHight) hightR = GlobalGame.MinHight;
+				else if(value > GlobalGame.MaxHight) hightR = GlobalGame.MaxHight;
 				else hightR = value; }
 	}
 

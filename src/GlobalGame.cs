@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public static class GlobalGame {
 	/// <summary>
-	/// Lane band for spawned fighters; y is also written to z so lower lanes draw in front.
+	/// Lane band for spawned fighters and the player's depth; y is also written to z so lower lanes draw in front.
 	/// </summary>
 	public const float MinHight = -3.8f;
 	public const float MaxHight = -2.2f;
