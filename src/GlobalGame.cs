@@ -9,7 +9,7 @@ public static class GlobalGame {
 	public const float MaxHight = -2.2f;
 	
 	/// <summary>
-	/// Set by unshown code; spawners and enemies read it without a null check, so it must be
+	/// Set by ControlController.Awake; spawners and enemies read it without a null check, so it must be
 	/// assigned before isStarted turns true.
 	/// </summary>
 	public static ControlController Player;
