@@ -87,9 +87,6 @@ public class IA : MonoBehaviour {
 
 	public bool isDeadR = false;
 
-	public IA () : base () {
-	}
-
 	IEnumerator die () {
 		yield return new WaitForSeconds(1.75f);
 		Destroy(gameObject);
