@@ -112,11 +112,11 @@ public class Pickups : MonoBehaviour
     {
         // The int overload excludes the max, so any index 0..Length-1 can come out; an empty items
         // array makes the next line throw.
-        int item = Random.Range(0, items.Length);
+        int index = Random.Range(0, items.Length);
 
-        GameObject i = Instantiate(items[item]);
+        GameObject item = Instantiate(items[index]);
 
-        i.transform.position = transform.position;
+        item.transform.position = transform.position;
     }
 
     void OnTriggerEnter(Collider other)
