@@ -27,13 +27,13 @@ public class EquipRandomItem : UnityEngine.MonoBehaviour
 		System.Collections.Generic.List<InvBaseItem> list = InvDatabase.list[0].items;
 
 		if (list.Count == 0) return;
-		int quality = 12; // quality is from 0 to 11
+		int maxQ = 12; // quality is from 0 to 11
 		// Index 0..Count-1, since the int overload excludes the max.
 		int index = UnityEngine.Random.Range(0, list.Count);
 		InvBaseItem bi = list[index];
 		InvGameItem item = new InvGameItem(index, bi);
 		// 12 yields qualities 0..11, and the new item replaces whatever is in its slot.
-		item.quality = (InvGameItem.Quality)UnityEngine.Random.Range(0, quality);
+		item.quality = (InvGameItem.Quality)UnityEngine.Random.Range(0, maxQ);
 		item.itemLevel = NGUITools.RandomRange(bi.minItemLevel, bi.maxItemLevel);
 		equipment.Equip(item);
 	}
