@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job, in the order of the jobs list.
+/// One test for each thing the game does, from the splash screen to the inventory.
 /// </summary>
 public class JobTests : Scene {
 	[Fact]

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules, branches and error paths that the jobs rest on.
+/// The rules, branches and error paths that the game's play rests on.
 /// </summary>
 public class RuleTests : Scene {
 	[Theory]
